@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class RocketThrow : MonoBehaviour
+{
+    public RocketThrow()
+    {
+        // Default launch strength, used unless the field is set otherwise in the Inspector.
+        throwPower = 10;
+    }
+    
+    public virtual void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            Rigidbody rocketInstance = null;
+            rocketInstance = (Rigidbody) Instantiate(rocket, transform.position, transform.rotation);
+            // Impulse applies throwPower at once as a velocity change scaled by mass; the
+            // direction is the thrower's local forward converted to world space.
+            rocketInstance.AddForce(transform.TransformDirection(Vector3.forward * throwPower), ForceMode.Impulse);
+        }
+    }
+    
+    public virtual void Main() {}
+}

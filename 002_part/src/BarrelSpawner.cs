@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class BarrelSpawner : MonoBehaviour
+{
+    public GameObject[] BarrelSets;
+
+    // Use this for initialization
+    void Start ()
+    {
+        // Disabling every set first leaves exactly one random set active; an empty array throws.
+        ResetBarrelSets();
+        BarrelSets[Random.Range(0, BarrelSets.Length)].gameObject.SetActive(true);
+    }
+
+    // Update is called once per frame
+    void Update ()
+    {
+        
+	}
+
+    void ResetBarrelSets()
+    {
+        foreach (GameObject item in BarrelSets)
+        {
+            item.gameObject.SetActive(false);
+        }
+    }
+}
