@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class RocketThrow : MonoBehaviour
 {
+    public Rigidbody rocket;
+    public float throwPower;
+
     public RocketThrow()
     {
         // Default launch strength, used unless the field is set otherwise in the Inspector.

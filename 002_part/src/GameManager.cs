@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    public static bool gameOver;
+    public static int gameScore;
+}

@@ -1,0 +1,330 @@
+// Stand-in for the Unity engine, not Unity: what the scripts call, and Engine, the frame loop a host runs.
+// No rendering, sound or animation clips; colliders are spheres, no gravity, world poses only.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using N = System.Numerics;
+
+namespace UnityEngine;
+
+public enum Space { World, Self }
+public enum ForceMode { Impulse }
+public enum SendMessageOptions { DontRequireReceiver }
+public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+public struct Ray { public Vector3 origin, direction; }
+public struct RaycastHit { }
+
+public struct Vector3
+{
+    public float x, y, z;
+    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+    public static Vector3 forward => new Vector3(0, 0, 1);
+    public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+    public Vector3 normalized => magnitude > 0 ? this * (1 / magnitude) : this;
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
+    public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
+    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+    public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
+}
+
+public struct Quaternion
+{
+    N.Quaternion q;
+    public static Quaternion identity => new Quaternion { q = N.Quaternion.Identity };
+    // Unity turns about z, then x, then y, as roll, pitch and yaw do.
+    public static Quaternion Euler(float x, float y, float z) =>
+        new Quaternion { q = N.Quaternion.CreateFromYawPitchRoll(float.DegreesToRadians(y), float.DegreesToRadians(x), float.DegreesToRadians(z)) };
+    public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion { q = a.q * b.q };
+    public static Vector3 operator *(Quaternion a, Vector3 v)
+    {
+        var r = N.Vector3.Transform(new N.Vector3(v.x, v.y, v.z), a.q);
+        return new Vector3(r.X, r.Y, r.Z);
+    }
+}
+
+public class Object
+{
+    public string name;
+
+    // Copies the original's object and its components with their field values, at the pose, active.
+    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+    {
+        var source = original as GameObject ?? ((Component)original).gameObject;
+        var copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
+        foreach (var c in source.components.Skip(1))
+            copy.Add((Component)c.MemberwiseClone());
+        copy.transform.position = position;
+        copy.transform.rotation = rotation;
+        return original is Component c0 ? copy.components[source.components.IndexOf(c0)] : copy;
+    }
+
+    public static void Destroy(Object obj) => Engine.dead.Add((GameObject)obj);
+}
+
+public class GameObject : Object
+{
+    public string tag = "Untagged";
+    public bool activeSelf { get; private set; } = true;
+    internal readonly List<Component> components = new();
+
+    public GameObject(string name)
+    {
+        this.name = name;
+        AddComponent<Transform>();
+        Engine.Scene.Add(this);
+    }
+
+    public Transform transform => (Transform)components[0];
+    public GameObject gameObject => this;
+    public bool activeInHierarchy => activeSelf && transform.parent?.gameObject.activeInHierarchy != false;
+    public void SetActive(bool value) => activeSelf = value;
+    public bool CompareTag(string tag) => this.tag == tag;
+    public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
+    public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+    public static GameObject Find(string name) => Engine.Scene.Find(o => o.activeInHierarchy && o.name == name);
+
+    internal Component Add(Component c)
+    {
+        c.gameObject = this;
+        components.Add(c);
+        return c;
+    }
+}
+
+public class Component : Object
+{
+    public GameObject gameObject { get; internal set; }
+    public Transform transform => gameObject.transform;
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+    public void SendMessageUpwards(string methodName, SendMessageOptions options)
+    {
+        for (var t = transform; t != null; t = t.parent)
+            foreach (var b in t.Scripts())
+                b.Call(methodName);
+    }
+
+    internal List<MonoBehaviour> Scripts() => gameObject.components.OfType<MonoBehaviour>().ToList();
+}
+
+public class Behaviour : Component { }
+
+public class MonoBehaviour : Behaviour
+{
+    public void StartCoroutine(string methodName) => Call(methodName);
+
+    // Calls the script's method of that name, if it has one; a method that returns IEnumerator runs as a coroutine.
+    internal void Call(string methodName, params object[] args)
+    {
+        var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (m?.Invoke(this, args) is IEnumerator routine)
+            Engine.Step(this, routine);
+    }
+}
+
+public class Transform : Component
+{
+    public Vector3 position;
+    public Quaternion rotation = Quaternion.identity;
+    public Transform parent;
+    public Quaternion localRotation => rotation;
+    public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+
+    public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
+        position += relativeTo == Space.Self ? rotation * translation : translation;
+
+    public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+    {
+        var turn = Quaternion.Euler(eulers.x, eulers.y, eulers.z);
+        rotation = relativeTo == Space.Self ? rotation * turn : turn * rotation;
+    }
+}
+
+public class Rigidbody : Component
+{
+    public Vector3 velocity;
+    public float mass = 1;
+
+    public void AddForce(Vector3 force, ForceMode mode) => velocity += force * (1 / mass);
+
+    // Pushes away from a center lowered by upwardsModifier, the force falling to 0 at the radius.
+    public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
+    {
+        float share = 1 - Vector3.Distance(transform.position, explosionPosition) / explosionRadius;
+        var away = transform.position - explosionPosition + new Vector3(0, upwardsModifier, 0);
+        if (share > 0)
+            velocity += away.normalized * (explosionForce * share / mass);
+    }
+}
+
+public class Collider : Component
+{
+    public float radius = 0.5f;
+}
+
+public static class Physics
+{
+    public static Collider[] OverlapSphere(Vector3 position, float radius) =>
+        Engine.Scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>())
+            .Where(c => Vector3.Distance(c.transform.position, position) <= radius + c.radius).ToArray();
+}
+
+public class Camera : Behaviour
+{
+    public static Camera main =>
+        Engine.Scene.Find(o => o.activeInHierarchy && o.CompareTag("MainCamera") && o.GetComponent<Camera>() != null)?.GetComponent<Camera>();
+
+    public Ray ScreenPointToRay(Vector3 position) =>
+        new Ray { origin = transform.position, direction = transform.rotation * Vector3.forward };
+}
+
+public class Renderer : Component { }
+public class AudioClip : Object { }
+
+// No sound device: each play is a printed line.
+public class AudioSource : Behaviour
+{
+    public AudioClip clip;
+    public bool loop, isPlaying;
+
+    public void Play()
+    {
+        isPlaying = true;
+        Debug.Log(gameObject.name + " plays " + clip.name + (loop ? " (loop)" : ""));
+    }
+
+    public void Stop() => isPlaying = false;
+    public void PlayOneShot(AudioClip clip) => Debug.Log(gameObject.name + " plays " + clip.name);
+}
+
+// No animation clips: a trigger is a printed line, when it is not the one set last.
+public class Animator : Behaviour
+{
+    string lastTrigger;
+
+    public void SetTrigger(string name)
+    {
+        if (name != lastTrigger)
+            Debug.Log(gameObject.name + " trigger " + name);
+        lastTrigger = name;
+    }
+}
+
+// Walks straight to the destination.
+public class NavMeshAgent : Behaviour
+{
+    public float speed = 3.5f;
+    internal Vector3? destination;
+
+    public bool SetDestination(Vector3 target) { destination = target; return true; }
+}
+
+public class WaitForSeconds
+{
+    internal readonly float seconds;
+    public WaitForSeconds(float seconds) { this.seconds = seconds; }
+}
+
+public static class Input
+{
+    internal static bool buttonDown;
+    public static Vector3 mousePosition;
+    public static bool GetMouseButtonDown(int button) => buttonDown && button == 0;
+}
+
+public static class Time
+{
+    public static float deltaTime, realtimeSinceStartup, timeScale = 1;
+}
+
+public static class Random
+{
+    static readonly System.Random random = new System.Random();
+    public static int Range(int min, int max) => random.Next(min, max);
+}
+
+public static class Debug
+{
+    public static void Log(object message) => Console.WriteLine(message);
+}
+
+// The engine's part: the host builds a scene in code, presses the mouse button and runs frames.
+public static class Engine
+{
+    public static readonly List<GameObject> Scene = new();
+    internal static readonly HashSet<GameObject> dead = new();
+    static readonly HashSet<MonoBehaviour> enabled = new(), started = new();
+    static readonly List<(MonoBehaviour owner, IEnumerator routine, float due)> routines = new();
+    static HashSet<(Collider, Collider)> touching = new();
+    static float time;
+
+    public static void PressMouseButton() => Input.buttonDown = true;
+
+    public static void Reset()
+    {
+        Scene.Clear();
+        routines.Clear();
+        time = Time.realtimeSinceStartup = 0;
+        Time.timeScale = 1;
+    }
+
+    internal static void Step(MonoBehaviour owner, IEnumerator routine)
+    {
+        if (routine.MoveNext())
+            routines.Add((owner, routine, time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
+    }
+
+    static List<MonoBehaviour> Behaviours() => Scene.ToList().SelectMany(o => o.transform.Scripts()).ToList();
+
+    public static void Frame(float seconds)
+    {
+        Time.realtimeSinceStartup += seconds;
+        Time.deltaTime = seconds * Time.timeScale;
+        time += Time.deltaTime;
+        foreach (var b in Behaviours())
+        {
+            bool on = b.gameObject.activeInHierarchy;
+            if (on ? enabled.Add(b) : enabled.Remove(b))
+                b.Call(on ? "OnEnable" : "OnDisable");
+        }
+        foreach (var b in Behaviours().Where(b => enabled.Contains(b) && started.Add(b)))
+            b.Call("Start");
+        foreach (var b in Behaviours().Where(b => enabled.Contains(b) && b.gameObject.activeInHierarchy))
+            b.Call("Update");
+        foreach (var r in routines.Where(r => r.due <= time).ToList())
+        {
+            routines.Remove(r);
+            Step(r.owner, r.routine);
+        }
+        foreach (var t in Scene.Where(o => o.activeInHierarchy).Select(o => o.transform))
+        {
+            t.position += (t.GetComponent<Rigidbody>()?.velocity ?? new Vector3()) * Time.deltaTime;
+            var agent = t.GetComponent<NavMeshAgent>();
+            if (agent?.destination is Vector3 target)
+            {
+                var way = target - t.position;
+                t.position += way.normalized * Math.Min(way.magnitude, agent.speed * Time.deltaTime);
+            }
+        }
+        var now = new HashSet<(Collider, Collider)>();
+        foreach (var a in Physics.OverlapSphere(new Vector3(), float.PositiveInfinity))
+            foreach (var b in Physics.OverlapSphere(a.transform.position, a.radius))
+                if (b.gameObject != a.gameObject && now.Add((a, b)) && !touching.Contains((a, b)))
+                    foreach (var m in a.Scripts())
+                        m.Call("OnTriggerEnter", b);
+        touching = now;
+        foreach (var o in dead)
+        {
+            Scene.Remove(o);
+            foreach (var b in o.transform.Scripts().Where(enabled.Remove))
+                b.Call("OnDisable");
+            routines.RemoveAll(r => r.owner.gameObject == o);
+            Debug.Log($"{o.name} destroyed at {time:F2}s");
+        }
+        dead.Clear();
+        Input.buttonDown = false;
+    }
+}
