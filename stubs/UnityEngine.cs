@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not Unity: what the scripts call, and Engine, the frame loop a host runs.
-// No rendering, sound or animation clips; colliders are spheres, no gravity, world poses only.
+// No rendering or real physics (sphere colliders, no gravity); sounds and animator triggers are printed lines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +34,6 @@ public struct Quaternion
 {
     N.Quaternion q;
     public static Quaternion identity => new Quaternion { q = N.Quaternion.Identity };
-    // Unity turns about z, then x, then y, as roll, pitch and yaw do.
     public static Quaternion Euler(float x, float y, float z) =>
         new Quaternion { q = N.Quaternion.CreateFromYawPitchRoll(float.DegreesToRadians(y), float.DegreesToRadians(x), float.DegreesToRadians(z)) };
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion { q = a.q * b.q };
@@ -49,7 +48,6 @@ public class Object
 {
     public string name;
 
-    // Copies the original's object and its components with their field values, at the pose, active.
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
     {
         var source = original as GameObject ?? ((Component)original).gameObject;
@@ -110,13 +108,11 @@ public class Component : Object
     internal List<MonoBehaviour> Scripts() => gameObject.components.OfType<MonoBehaviour>().ToList();
 }
 
-public class Behaviour : Component { }
-
-public class MonoBehaviour : Behaviour
+public class MonoBehaviour : Component
 {
     public void StartCoroutine(string methodName) => Call(methodName);
 
-    // Calls the script's method of that name, if it has one; a method that returns IEnumerator runs as a coroutine.
+    // An IEnumerator method runs as a coroutine.
     internal void Call(string methodName, params object[] args)
     {
         var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -150,7 +146,6 @@ public class Rigidbody : Component
 
     public void AddForce(Vector3 force, ForceMode mode) => velocity += force * (1 / mass);
 
-    // Pushes away from a center lowered by upwardsModifier, the force falling to 0 at the radius.
     public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
     {
         float share = 1 - Vector3.Distance(transform.position, explosionPosition) / explosionRadius;
@@ -172,7 +167,7 @@ public static class Physics
             .Where(c => Vector3.Distance(c.transform.position, position) <= radius + c.radius).ToArray();
 }
 
-public class Camera : Behaviour
+public class Camera : Component
 {
     public static Camera main =>
         Engine.Scene.Find(o => o.activeInHierarchy && o.CompareTag("MainCamera") && o.GetComponent<Camera>() != null)?.GetComponent<Camera>();
@@ -184,8 +179,7 @@ public class Camera : Behaviour
 public class Renderer : Component { }
 public class AudioClip : Object { }
 
-// No sound device: each play is a printed line.
-public class AudioSource : Behaviour
+public class AudioSource : Component
 {
     public AudioClip clip;
     public bool loop, isPlaying;
@@ -200,8 +194,7 @@ public class AudioSource : Behaviour
     public void PlayOneShot(AudioClip clip) => Debug.Log(gameObject.name + " plays " + clip.name);
 }
 
-// No animation clips: a trigger is a printed line, when it is not the one set last.
-public class Animator : Behaviour
+public class Animator : Component
 {
     string lastTrigger;
 
@@ -213,8 +206,7 @@ public class Animator : Behaviour
     }
 }
 
-// Walks straight to the destination.
-public class NavMeshAgent : Behaviour
+public class NavMeshAgent : Component
 {
     public float speed = 3.5f;
     internal Vector3? destination;
@@ -251,7 +243,7 @@ public static class Debug
     public static void Log(object message) => Console.WriteLine(message);
 }
 
-// The engine's part: the host builds a scene in code, presses the mouse button and runs frames.
+// Unity's part, for a host that builds a scene in code.
 public static class Engine
 {
     public static readonly List<GameObject> Scene = new();
