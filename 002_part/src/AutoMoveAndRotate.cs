@@ -50,7 +50,7 @@ public class AutoMoveAndRotate : MonoBehaviour
         
         // translate and rotate by the required amounts
         transform.Translate(moveUnitsPerSecond.value*delta, moveUnitsPerSecond.space);
-        transform.Rotate(rotateDegreesPerSecond.value*delta, moveUnitsPerSecond.space);
+        transform.Rotate(rotateDegreesPerSecond.value*delta, rotateDegreesPerSecond.space);
     }
     [System.Serializable]
     public class Vector3andSpace
