@@ -1,4 +1,4 @@
-// Example that plays Unity's part: builds a scene in code, clicks, runs frames and calls the animation events.
+// Example that plays Unity's part: builds a scene, clicks, runs frames and calls animation events.
 using System.Linq;
 using UnityEngine;
 
@@ -14,7 +14,7 @@ public static class Example
 
     static AudioClip[] Clips(params string[] names) => names.Select(n => new AudioClip { name = n }).ToArray();
 
-    // Prefabs are inactive objects; the camera comes first, since Barrel reads Camera.main as it is made.
+    // Prefabs are inactive. The camera comes first: Barrel reads Camera.main.
     public static void BuildScene()
     {
         var camera = Make("Main Camera", 0, 0);
@@ -40,9 +40,7 @@ public static class Example
         var bullet = Make("Bullet", 0, 0, false);
         bullet.AddComponent<Collider>();
         bullet.AddComponent<AudioSource>();
-        var shot = bullet.AddComponent<Bullet>();
-        shot.speed = 1;
-        shot.BulletSounds = Clips("Shot1", "Shot2");
+        bullet.AddComponent<Bullet>().BulletSounds = Clips("Shot1", "Shot2");
         var puff = Make("Puff", 0, 0, false);
         foreach (var (name, x, z) in new[] { ("Enemy1", 3, 10), ("Enemy2", 0, 30) })
         {

@@ -1,11 +1,11 @@
-// Stand-in for the Unity engine, not Unity: what the scripts call, and Engine, the frame loop a host runs.
-// No rendering or real physics (sphere colliders, no gravity); sounds and animator triggers are printed lines.
+// Stand-in for the Unity engine, not Unity: what the scripts call, and Engine, a frame loop for a host.
+global using Vector3 = System.Numerics.Vector3;
+global using Quaternion = System.Numerics.Quaternion;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using N = System.Numerics;
 
 namespace UnityEngine;
 
@@ -13,34 +13,25 @@ public enum Space { World, Self }
 public enum ForceMode { Impulse }
 public enum SendMessageOptions { DontRequireReceiver }
 public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-public struct Ray { public Vector3 origin, direction; }
+public struct Ray { }
 public struct RaycastHit { }
 
-public struct Vector3
+// Vector3 and Quaternion are System.Numerics' own, with Unity's names added.
+public static class Numerics
 {
-    public float x, y, z;
-    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public static Vector3 forward => new Vector3(0, 0, 1);
-    public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-    public Vector3 normalized => magnitude > 0 ? this * (1 / magnitude) : this;
-    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-    public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
-    public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-    public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
-}
-
-public struct Quaternion
-{
-    N.Quaternion q;
-    public static Quaternion identity => new Quaternion { q = N.Quaternion.Identity };
-    public static Quaternion Euler(float x, float y, float z) =>
-        new Quaternion { q = N.Quaternion.CreateFromYawPitchRoll(float.DegreesToRadians(y), float.DegreesToRadians(x), float.DegreesToRadians(z)) };
-    public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion { q = a.q * b.q };
-    public static Vector3 operator *(Quaternion a, Vector3 v)
+    extension(Vector3)
     {
-        var r = N.Vector3.Transform(new N.Vector3(v.x, v.y, v.z), a.q);
-        return new Vector3(r.X, r.Y, r.Z);
+        public static Vector3 forward => Vector3.UnitZ;
+    }
+
+    extension(Quaternion)
+    {
+        public static Quaternion identity => Quaternion.Identity;
+
+        public static Quaternion Euler(float x, float y, float z) =>
+            Quaternion.CreateFromYawPitchRoll(float.DegreesToRadians(y), float.DegreesToRadians(x), float.DegreesToRadians(z));
+
+        public static Vector3 operator *(Quaternion rotation, Vector3 vector) => Vector3.Transform(vector, rotation);
     }
 }
 
@@ -134,7 +125,7 @@ public class Transform : Component
 
     public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
     {
-        var turn = Quaternion.Euler(eulers.x, eulers.y, eulers.z);
+        var turn = Quaternion.Euler(eulers.X, eulers.Y, eulers.Z);
         rotation = relativeTo == Space.Self ? rotation * turn : turn * rotation;
     }
 }
@@ -151,7 +142,7 @@ public class Rigidbody : Component
         float share = 1 - Vector3.Distance(transform.position, explosionPosition) / explosionRadius;
         var away = transform.position - explosionPosition + new Vector3(0, upwardsModifier, 0);
         if (share > 0)
-            velocity += away.normalized * (explosionForce * share / mass);
+            velocity += Vector3.Normalize(away) * (explosionForce * share / mass);
     }
 }
 
@@ -170,10 +161,9 @@ public static class Physics
 public class Camera : Component
 {
     public static Camera main =>
-        Engine.Scene.Find(o => o.activeInHierarchy && o.CompareTag("MainCamera") && o.GetComponent<Camera>() != null)?.GetComponent<Camera>();
+        Engine.Scene.Find(o => o.activeInHierarchy && o.CompareTag("MainCamera"))?.GetComponent<Camera>();
 
-    public Ray ScreenPointToRay(Vector3 position) =>
-        new Ray { origin = transform.position, direction = transform.rotation * Vector3.forward };
+    public Ray ScreenPointToRay(Vector3 position) => new Ray();
 }
 
 public class Renderer : Component { }
@@ -234,7 +224,7 @@ public static class Time
 
 public static class Random
 {
-    static readonly System.Random random = new System.Random();
+    static readonly System.Random random = new();
     public static int Range(int min, int max) => random.Next(min, max);
 }
 
@@ -269,7 +259,7 @@ public static class Engine
             routines.Add((owner, routine, time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
     }
 
-    static List<MonoBehaviour> Behaviours() => Scene.ToList().SelectMany(o => o.transform.Scripts()).ToList();
+    static List<MonoBehaviour> Behaviours() => Scene.SelectMany(o => o.transform.Scripts()).ToList();
 
     public static void Frame(float seconds)
     {
@@ -281,9 +271,9 @@ public static class Engine
             bool on = b.gameObject.activeInHierarchy;
             if (on ? enabled.Add(b) : enabled.Remove(b))
                 b.Call(on ? "OnEnable" : "OnDisable");
+            if (on && started.Add(b))
+                b.Call("Start");
         }
-        foreach (var b in Behaviours().Where(b => enabled.Contains(b) && started.Add(b)))
-            b.Call("Start");
         foreach (var b in Behaviours().Where(b => enabled.Contains(b) && b.gameObject.activeInHierarchy))
             b.Call("Update");
         foreach (var r in routines.Where(r => r.due <= time).ToList())
@@ -293,16 +283,16 @@ public static class Engine
         }
         foreach (var t in Scene.Where(o => o.activeInHierarchy).Select(o => o.transform))
         {
-            t.position += (t.GetComponent<Rigidbody>()?.velocity ?? new Vector3()) * Time.deltaTime;
+            t.position += (t.GetComponent<Rigidbody>()?.velocity ?? Vector3.Zero) * Time.deltaTime;
             var agent = t.GetComponent<NavMeshAgent>();
-            if (agent?.destination is Vector3 target)
+            if (agent?.destination is Vector3 target && target != t.position)
             {
                 var way = target - t.position;
-                t.position += way.normalized * Math.Min(way.magnitude, agent.speed * Time.deltaTime);
+                t.position += Vector3.Normalize(way) * Math.Min(way.Length(), agent.speed * Time.deltaTime);
             }
         }
         var now = new HashSet<(Collider, Collider)>();
-        foreach (var a in Physics.OverlapSphere(new Vector3(), float.PositiveInfinity))
+        foreach (var a in Physics.OverlapSphere(Vector3.Zero, float.PositiveInfinity))
             foreach (var b in Physics.OverlapSphere(a.transform.position, a.radius))
                 if (b.gameObject != a.gameObject && now.Add((a, b)) && !touching.Contains((a, b)))
                     foreach (var m in a.Scripts())
@@ -311,8 +301,6 @@ public static class Engine
         foreach (var o in dead)
         {
             Scene.Remove(o);
-            foreach (var b in o.transform.Scripts().Where(enabled.Remove))
-                b.Call("OnDisable");
             routines.RemoveAll(r => r.owner.gameObject == o);
             Debug.Log($"{o.name} destroyed at {time:F2}s");
         }
