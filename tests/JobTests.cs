@@ -54,6 +54,8 @@ public class JobTests
         Assert.Contains("Enemy1 destroyed at 1.44s", log);
         Assert.Contains("Prop destroyed at 1.94s", log);
         Assert.Equal((-1, 1, 1), (SpawnPoint.enemyCount, GameManager.gameScore, Count("Puff(Clone)")));
+        Engine.Reset();
+        new GameObject("Barrel").AddComponent<Barrel>();
     }
 
     [Fact]

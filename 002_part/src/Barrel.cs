@@ -9,12 +9,12 @@ public class Barrel : MonoBehaviour
 
     public float radius = 10f;
     public float power = 10f;
-    Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+    Ray ray;
 
     // Use this for initialization
     void Start ()
     {
-		
+        ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 	}
 
     void OnTriggerEnter(Collider coll)
