@@ -117,7 +117,6 @@ public class Transform : Component
     public Vector3 position;
     public Quaternion rotation = Quaternion.identity;
     public Transform parent;
-    public Quaternion localRotation => rotation;
     public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
     public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>

@@ -24,7 +24,7 @@ public class DustEmit : MonoBehaviour
         // Emits once every interval+1 calls; with interval 3, calls 1, 5 and 9 emit.
         if(i>interval)
         {
-            Instantiate(DustPrefab.gameObject, dustPos.position, dustPos.localRotation);
+            Instantiate(DustPrefab.gameObject, dustPos.position, dustPos.rotation);
             i = 0;
         }
         i++;
