@@ -1,8 +1,6 @@
-using System;
 using UnityEngine;
 
-[Serializable]
-public partial class RocketThrow : MonoBehaviour
+public class RocketThrow : MonoBehaviour
 {
     public Rigidbody rocket;
     public float throwPower;
@@ -17,13 +15,10 @@ public partial class RocketThrow : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            Rigidbody rocketInstance = null;
-            rocketInstance = (Rigidbody) Instantiate(rocket, transform.position, transform.rotation);
+            Rigidbody rocketInstance = (Rigidbody) Instantiate(rocket, transform.position, transform.rotation);
             // Impulse applies throwPower at once as a velocity change scaled by mass; the
             // direction is the thrower's local forward converted to world space.
             rocketInstance.AddForce(transform.TransformDirection(Vector3.forward * throwPower), ForceMode.Impulse);
         }
     }
-    
-    public virtual void Main() {}
 }
