@@ -9,7 +9,7 @@ public class BarrelSpawner : MonoBehaviour
     {
         // Disabling every set first leaves exactly one random set active; an empty array throws.
         ResetBarrelSets();
-        BarrelSets[Random.Range(0, BarrelSets.Length)].gameObject.SetActive(true);
+        BarrelSets[Random.Range(0, BarrelSets.Length)].SetActive(true);
     }
 
     // Update is called once per frame
@@ -22,7 +22,7 @@ public class BarrelSpawner : MonoBehaviour
     {
         foreach (GameObject item in BarrelSets)
         {
-            item.gameObject.SetActive(false);
+            item.SetActive(false);
         }
     }
 }

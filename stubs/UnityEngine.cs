@@ -67,7 +67,6 @@ public class GameObject : Object
     }
 
     public Transform transform => (Transform)components[0];
-    public GameObject gameObject => this;
     public bool activeInHierarchy => activeSelf && transform.parent?.gameObject.activeInHierarchy != false;
     public void SetActive(bool value) => activeSelf = value;
     public bool CompareTag(string tag) => this.tag == tag;
